@@ -1,0 +1,6 @@
+namespace EditorVisualizers
+{
+    public sealed class EditorNote : EditorVisualizer
+    {
+    }
+}

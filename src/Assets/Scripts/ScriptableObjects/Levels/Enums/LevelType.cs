@@ -1,0 +1,11 @@
+namespace ScriptableObjects
+{
+    public enum LevelType
+    {
+        Jobs,
+        Study,
+        Projects,
+        Hobby,
+        Favorites
+    }
+}
