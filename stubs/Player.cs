@@ -90,16 +90,7 @@ namespace UnityEngine
 
         internal static FieldInfo Field(Type type, string name)
         {
-            for (; type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (field != null)
-                {
-                    return field;
-                }
-            }
-
-            return null;
+            return SerializedFields(type).FirstOrDefault(field => field.Name == name);
         }
 
         internal static IEnumerable<FieldInfo> SerializedFields(Type type)
