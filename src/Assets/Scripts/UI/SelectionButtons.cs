@@ -61,7 +61,7 @@ namespace Memory
         {
             MainButtonText.text = level.LevelName;
             
-            bool isLevelCleared = ProgressHelper.GetBool($"{level.ID}_IsLevelCleared");
+            bool isLevelCleared = ProgressHelper.GetBool(level.ID + Constants.IsLevelClearedKey);
             _mainButton.interactable = !isLevelCleared;
         }
     }
