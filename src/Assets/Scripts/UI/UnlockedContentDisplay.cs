@@ -46,9 +46,9 @@ namespace Memory.UnlockedContentDisplay
 
         public override void UpdateLocalization()
         {
-            string key = $"LevelType_{Type.ToString()}";
+            string key = $"LevelType_{Type}";
 
-            string levelTypeName = LocalizationSettings.StringDatabase.GetLocalizedString("Levels", key);
+            string levelTypeName = LocalizationSettings.StringDatabase.GetLocalizedString(Constants.LevelsTable, key);
 
             _text.text = levelTypeName;
         }
