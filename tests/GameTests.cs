@@ -10,13 +10,13 @@ using Xunit;
 
 namespace Memory
 {
-    // One test a job of the game, through the scene that the example builds and its typed commands.
-    public sealed class JobTests : IDisposable
+    // Plays the game through the scene that the example builds and its typed commands.
+    public sealed class GameTests : IDisposable
     {
         private readonly string _prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
         private Host _host;
 
-        public JobTests()
+        public GameTests()
         {
             Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", _prefs);
             LocalizationManager.SetLocale(0);
